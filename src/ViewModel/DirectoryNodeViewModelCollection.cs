@@ -1,0 +1,10 @@
+using System.Collections.ObjectModel;
+
+
+namespace CastomLauncher.ViewModel
+{
+    // ListBoxが監視するタイル一覧
+    class DirectoryNodeViewModelCollection : ObservableCollection<DirectoryNodeViewModel>
+    {
+    }
+}
