@@ -77,7 +77,7 @@ namespace CastomLauncher
 			{
 				Settings.Default.WindowState = this.WindowState;
 			}
-
+			Settings.Default.Save();
 		}
 
 		private void initDisplayItem()
