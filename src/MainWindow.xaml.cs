@@ -91,7 +91,7 @@ namespace CastomLauncher
 
 		private void ItemPanel_PreviewDragOver(object sender, DragEventArgs e)
 		{
-            System.Windows.Point pos = e.GetPosition(this);
+			System.Windows.Point pos = e.GetPosition(this);
 			// Docpanelにドラッグ移動していれば
 			// ・ドロップ中Gifと現在位置の差分を計算
 			// ・ドロップ中Gifに位置移動transformを付加
@@ -148,8 +148,8 @@ namespace CastomLauncher
 			AppLog.logger.Info("DropAnimAsync");
 			// The image is kept 300 up from the bottom and 450 in from the right; e.g. a 720 by
 			// 1280 window gives viewBottom 420 and viewRight 830.
-			int viewBottom = (int)windowHeight - 300;
-			int viewRight = (int)windowWidth - 450;
+			int viewBottom = windowHeight - 300;
+			int viewRight = windowWidth - 450;
 
 			bool isSleepSkip = false;
 			if (DDOnDisplayImage.Margin.Top > viewBottom)
@@ -160,7 +160,7 @@ namespace CastomLauncher
 			}
 			if (DDOnDisplayImage.Margin.Left > viewRight)
 			{
-				DDOnDisplayImage.Margin = new Thickness((int)viewRight, DDOnDisplayImage.Margin.Top, 0, 0);
+				DDOnDisplayImage.Margin = new Thickness(viewRight, DDOnDisplayImage.Margin.Top, 0, 0);
 			}
 
 			if (isSleepSkip == false)
@@ -196,7 +196,7 @@ namespace CastomLauncher
 			// ListBoxItemの右クリックメソッドが動かなくて、
 			// 個別でイベント登録していととても冗長なので、intelliSenseに注意
 			var item = sender as ListBoxItem;
-			if ((item) != null)
+			if (item != null)
 			{
 				// 右クリック先をhit選択
 				item.IsSelected = true;
