@@ -100,7 +100,7 @@ namespace CastomLauncher.ViewModel
                 {
                     // First read loads from WorkFolderPath; later folder switches replace it
                     // through the setter.
-                    _directory = GetDirectorys(ViewModel.ExplorerViewModel.WorkFolderPath);
+                    _directory = GetDirectorys(WorkFolderPath);
                 }
                 return _directory;
             }
@@ -334,14 +334,12 @@ namespace CastomLauncher.ViewModel
         {
             Model.ImageAnimation ImageAnimation = new Model.ImageAnimation();
 
-            var temp = await System.Threading.Tasks.Task.Factory.StartNew(() =>
+            // The list is static, so it is loaded once and shared by every instance, even after a
+            // skin change.
+            _dDOnDisplayImageList = await System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
                 return ImageAnimation.getAnimImage(fileNames);
             });
-
-            // The list is static, so it is loaded once and shared by every instance, even after a
-            // skin change.
-            _dDOnDisplayImageList = temp;
         }
 
         // Animation 表示位置・番号切替
@@ -379,11 +377,10 @@ namespace CastomLauncher.ViewModel
         {
             Model.ImageAnimation ImageAnimation = new Model.ImageAnimation();
 
-            var temp = await System.Threading.Tasks.Task.Factory.StartNew(() =>
+            _alwaysOnDisplayImageList = await System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
                 return ImageAnimation.getAnimImage(fileNames);
             });
-            _alwaysOnDisplayImageList = temp;
         }
 
         // Animation 表示位置・番号切替
