@@ -10,7 +10,7 @@ namespace CastomLauncher
 		/// Logger is named after AppLog itself, so every message from any class shares this one
 		/// logger name.
 		/// </summary>
-		static public readonly ILog logger = LogManager.GetLogger(MethodInfo.GetCurrentMethod().DeclaringType);
+		static public readonly ILog logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
 
 	}
