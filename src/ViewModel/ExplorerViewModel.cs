@@ -90,28 +90,28 @@ namespace CastomLauncher.ViewModel
 
 
 
-        private DirectoryNodeViewModelCollection _directory;
+        private DirectoryNodeViewModelCollection _directorys;
 
         public DirectoryNodeViewModelCollection Directorys
         {
             get
             {
-                if (_directory == null)
+                if (_directorys == null)
                 {
                     // First read loads from WorkFolderPath; later folder switches replace it
                     // through the setter.
-                    _directory = GetDirectorys(WorkFolderPath);
+                    _directorys = GetDirectorys(WorkFolderPath);
                 }
-                return _directory;
+                return _directorys;
             }
             set
             {
-                if (Equals(_directory, value))
+                if (Equals(_directorys, value))
                 {
                     // 更新の必要はありません。
                     return;
                 }
-                _directory = value;
+                _directorys = value;
                 OnPropertyChanged("Directorys");
             }
         }
